@@ -8,6 +8,16 @@ using Xunit;
 
 public class GameTests
 {
+    /// <summary>
+    /// A started scene after the first press and the computer's opening.
+    /// </summary>
+    static Host Opened()
+    {
+        Host host = new Host();
+        host.Press();
+        Time.Settle();
+        return host;
+    }
     static int[] Rows(Host host)
     {
         return Enumerable.Range(1, 4).Select(row => host.Standing(row).Count()).ToArray();
@@ -43,9 +53,7 @@ public class GameTests
     [Fact]
     public void PlayerTakesTwoFromOneRowInATurn()
     {
-        Host host = new Host();
-        host.Press();
-        Time.Settle();
+        Host host = Opened();
         int[] before = Rows(host);
         host.Click(host.Standing(4).Last());
         Time.Advance(1.3f);
@@ -57,9 +65,7 @@ public class GameTests
     [Fact]
     public void PlayerTakesOnlyTheRightmostOfOneRowWhileNotFrozen()
     {
-        Host host = new Host();
-        host.Press();
-        Time.Settle();
+        Host host = Opened();
         host.Click(9);
         Assert.False(Burning(host, 9));
         Assert.True(host.mainController.ani.GetBool("playBool"));
@@ -81,9 +87,7 @@ public class GameTests
     [InlineData(true, "WIN")]
     public void GameEndsAndRetryStartsAFreshOne(bool playerWins, string end)
     {
-        Host host = new Host();
-        host.Press();
-        Time.Settle();
+        Host host = Opened();
         for (int turn = 0; turn < 16 && host.mainController.getBtnStatus(); turn++)
         {
             // The test's player takes the first move that leaves the computer losing, or not, as asked.
@@ -114,9 +118,7 @@ public class GameTests
     [Fact]
     public void PressWithNoTakeMakesNoMove()
     {
-        Host host = new Host();
-        host.Press();
-        Time.Settle();
+        Host host = Opened();
         int[] before = Rows(host);
         host.Press();
         Time.Settle();
