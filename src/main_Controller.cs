@@ -39,13 +39,13 @@ public class main_Controller : MonoBehaviour
     /// <summary>
     /// Maps a match number to its row: 0 is row 1, 1 to 3 row 2, 4 to 8 row 3, 9 to 15 row 4.
     /// </summary>
-    int getRow(int row)
+    int getRow(int index)
     {
-        if (row == 0)
+        if (index == 0)
             return 1;
-        else if (row > 0 && row <= 3)
+        else if (index > 0 && index <= 3)
             return 2;
-        else if (row > 3 && row <= 8)
+        else if (index > 3 && index <= 8)
             return 3;
         else
             return 4;
