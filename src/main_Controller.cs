@@ -206,7 +206,7 @@ public class main_Controller : MonoBehaviour
     private bool PriorityIndex()
     {
         // True when the XOR of all rows is zero, or when every row is 0 or 1, but not both.
-        return (rowCount[1] ^ rowCount[2] ^ rowCount[3] ^ rowCount[4]) == 0 ^ (rowCount[1] | rowCount[2] | rowCount[3] | rowCount[4]) == 1 ? true : false;
+        return (rowCount[1] ^ rowCount[2] ^ rowCount[3] ^ rowCount[4]) == 0 ^ (rowCount[1] | rowCount[2] | rowCount[3] | rowCount[4]) == 1;
     }
 
 }
