@@ -107,7 +107,7 @@ public class main_Controller : MonoBehaviour
                     indexDef = randomGenerate();
                     firstTake = false;
                 }
-                if (PriorityIndex())
+                if (IsLosingPosition())
                 {
                     while (rowCount[indexDef] == 0)
                         indexDef = (indexDef % 4) + 1;
@@ -121,17 +121,17 @@ public class main_Controller : MonoBehaviour
                         while (rowCount[indexDef] == 0)
                             indexDef = (indexDef % 4) + 1;
                         rowDecision = rowCount[indexDef];
-                        // Shrinks the chosen row until the position satisfies PriorityIndex; if
+                        // Shrinks the chosen row until the position is losing for the player; if
                         // emptying it never does, the count is restored and the next row is tried.
-                        while (!(PriorityIndex()) && rowCount[indexDef] != 0)
+                        while (!(IsLosingPosition()) && rowCount[indexDef] != 0)
                         {
                             rowCount[indexDef]--;
                         }
-                        if (!(PriorityIndex()))
+                        if (!(IsLosingPosition()))
                         {
                             rowCount[indexDef] = rowDecision;
                         }
-                    } while (!(PriorityIndex()));
+                    } while (!(IsLosingPosition()));
 
                     XthMove(indexDef);
                 }
@@ -203,9 +203,10 @@ public class main_Controller : MonoBehaviour
         // Yields 0 to 4; a 0 is moved into rows 1 to 4 by the later cycling.
         return number.Next(5);
     }
-    private bool PriorityIndex()
+    private bool IsLosingPosition()
     {
-        // True when the XOR of all rows is zero, or when every row is 0 or 1, but not both.
+        // True when the player to move is losing: the XOR of all rows is zero, or every row is 0
+        // or 1, but not both.
         return (rowCount[1] ^ rowCount[2] ^ rowCount[3] ^ rowCount[4]) == 0 ^ (rowCount[1] | rowCount[2] | rowCount[3] | rowCount[4]) == 1;
     }
 
